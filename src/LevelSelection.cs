@@ -140,9 +140,9 @@ public class LevelSelection : MonoBehaviour {
 	}
 	
 	public void Unlocklevel_OnClick(GameObject sender){
-		
-		
-		
+		ButtonSoundObject.audio.Play();
+		// The store calls the listener once the unlock is paid.
+		Store.Purchase("unlock_all_levels", StoreSuccessfullPurchaseEventListener);
 	}
 	
 	public void FlyButton_OnClick(GameObject sender){
@@ -178,7 +178,7 @@ public class LevelSelection : MonoBehaviour {
 		PlayerPrefs.Save();
 		
 		//Remove locks for all the levels
-		GameObject[] lockobjects = GameObject.FindGameObjectsWithTag("LockedSpritePrefab");
+		GameObject[] lockobjects = GameObject.FindGameObjectsWithTag("LockSprite");
 		int totallockobjects = lockobjects.Length;
 		
 		for(int i=0;i<transform.childCount;i++){
