@@ -7,7 +7,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
 	public enum EaseType { easeInOutBack }
-	public enum LoopType { none, pingPong }
+	public enum LoopType { pingPong }
 
 	Vector3 from, to;
 	float time, elapsed;

@@ -9,13 +9,16 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test opens the start's menu scene on its own PlayerPrefs file and plays the commands a user types.
-public class GameTests
+public class GameTests : IDisposable
 {
 	readonly StringWriter output = new StringWriter();
+	readonly string prefsFile = Path.GetTempFileName();
+
+	public void Dispose() => File.Delete(prefsFile);
 
 	void Open(bool android = false, int unlockedLevels = 0, int unlocked = 0)
 	{
-		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.GetTempFileName());
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
 		PlayerPrefs.SetInt("unlockedlevels", unlockedLevels);
 		PlayerPrefs.SetInt("unlocked", unlocked);
 		Application.platform = android ? RuntimePlatform.Android : RuntimePlatform.LinuxPlayer;
