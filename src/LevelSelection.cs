@@ -140,7 +140,6 @@ public class LevelSelection : MonoBehaviour {
 	}
 	
 	public void Unlocklevel_OnClick(GameObject sender){
-		ButtonSoundObject.audio.Play();
 		// The store calls the listener once the unlock is paid.
 		Store.Purchase("unlock_all_levels", StoreSuccessfullPurchaseEventListener);
 	}
