@@ -20,13 +20,16 @@ public class AirCraftHandler : MonoBehaviour {
 		else if(hurdleTag != nextHurdle){
 			ShowMissionStatMessage("Mission Failed","MissionFailed");
 		}
-		else if(nextHurdle++ == missionLevels.GetLevelValue(GameConstants.levelNo)){
-			// "unlockedlevels" is the zero-based index of the last open level.
-			if(PlayerPrefs.GetInt("unlockedlevels",0) < GameConstants.levelNo+1){
-				PlayerPrefs.SetInt("unlockedlevels",GameConstants.levelNo+1);
-				PlayerPrefs.Save();
+		else{
+			nextHurdle++;
+			if(hurdleTag == missionLevels.GetLevelValue(GameConstants.levelNo)){
+				// "unlockedlevels" is the zero-based index of the last open level.
+				if(PlayerPrefs.GetInt("unlockedlevels",0) < GameConstants.levelNo+1){
+					PlayerPrefs.SetInt("unlockedlevels",GameConstants.levelNo+1);
+					PlayerPrefs.Save();
+				}
+				ShowMissionStatMessage("Mission Complete","MissionComplete");
 			}
-			ShowMissionStatMessage("Mission Complete","MissionComplete");
 		}
 	}
 	
