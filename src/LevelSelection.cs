@@ -77,7 +77,7 @@ public class LevelSelection : MonoBehaviour {
 				if(i > unlockedLevels){
 					GameObject lockObject = (GameObject)Instantiate(Prefab_LockedBg,Vector3.zero,Quaternion.identity);
 					lockObject.transform.parent = l.transform;
-					lockObject.transform.localPosition = new Vector3(0,0,0);
+					lockObject.transform.localPosition = Vector3.zero;
 					l.isLocked = true;
 				}
 				else{
@@ -278,10 +278,8 @@ public class LevelSelection : MonoBehaviour {
 				}
 				else{
 				
-					Vector3 hover = hit.collider.transform.position;
-					
 					HoverSprite.transform.parent = hit.collider.transform;
-					HoverSprite.transform.localPosition = new Vector3(0,0,0);
+					HoverSprite.transform.localPosition = Vector3.zero;
 					
 					GameConstants.levelNo = hit.collider.GetComponent<Level>().tag;
 					
