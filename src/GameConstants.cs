@@ -20,7 +20,7 @@ public static class GameConstants
 	{
 		// Both stored flags must equal 1; a missing key reads as 0, so on a fresh install the
 		// restore button stays enabled.
-		return PlayerPrefs.GetInt("removeads")==1 && PlayerPrefs.GetInt("unlocked")==1?true:false;
+		return PlayerPrefs.GetInt("removeads")==1 && PlayerPrefs.GetInt("unlocked")==1;
 	}
 	
 	/// <summary>
